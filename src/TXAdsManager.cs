@@ -79,7 +79,7 @@ public class TXAdsManager
         if (rewardVideoAd == null || !isLoaded)
         {
             string msg = "请先加载广告";
-            if (!isLoaded)
+            if (rewardVideoAd != null)
                 msg = "等待广告加载完成";
             ToastHelper.ShowToast(msg, false);
             Debug.unityLogger.Log(Constants.tagForLog, msg);
@@ -99,9 +99,7 @@ public class TXAdsManager
             Debug.unityLogger.Log(Constants.tagForLog, msg);
             if (Instance().rewardedVideoEventHandler != null)
             {
-                // The handler is checked when the event is queued, but the lambda reads it again
-                // when UpdateCheck runs it.
-                admobQueue.Enqueue(() => Instance().rewardedVideoEventHandler(msg));
+                admobQueue.Enqueue(() => Instance().rewardedVideoEventHandler?.Invoke(msg));
             }
         }
 
@@ -112,7 +110,7 @@ public class TXAdsManager
             Debug.unityLogger.Log(Constants.tagForLog, msg);
             if (Instance().rewardedVideoEventHandler != null)
             {
-                admobQueue.Enqueue(() => Instance().rewardedVideoEventHandler(msg));
+                admobQueue.Enqueue(() => Instance().rewardedVideoEventHandler?.Invoke(msg));
             }
         }
 
@@ -123,7 +121,7 @@ public class TXAdsManager
             Debug.unityLogger.Log(Constants.tagForLog, msg);
             if (Instance().rewardedVideoEventHandler != null)
             {
-                admobQueue.Enqueue(() => Instance().rewardedVideoEventHandler(msg));
+                admobQueue.Enqueue(() => Instance().rewardedVideoEventHandler?.Invoke(msg));
             }
         }
 
@@ -145,7 +143,7 @@ public class TXAdsManager
             Debug.unityLogger.Log(Constants.tagForLog, msg);
             if (Instance().rewardedVideoEventHandler != null)
             {
-                admobQueue.Enqueue(() => Instance().rewardedVideoEventHandler(msg));
+                admobQueue.Enqueue(() => Instance().rewardedVideoEventHandler?.Invoke(msg));
             }
         }
 
@@ -170,7 +168,7 @@ public class TXAdsManager
             Debug.unityLogger.Log(Constants.tagForLog, msg);
             if (Instance().rewardedVideoEventHandler != null)
             {
-                admobQueue.Enqueue(() => Instance().rewardedVideoEventHandler(msg));
+                admobQueue.Enqueue(() => Instance().rewardedVideoEventHandler?.Invoke(msg));
             }
         }
 
@@ -187,7 +185,7 @@ public class TXAdsManager
             Debug.unityLogger.Log(Constants.tagForLog, eventName);
             if (Instance().rewardedVideoEventHandler != null)
             {
-                admobQueue.Enqueue(() => Instance().rewardedVideoEventHandler(eventName));
+                admobQueue.Enqueue(() => Instance().rewardedVideoEventHandler?.Invoke(eventName));
             }
         }
     }
