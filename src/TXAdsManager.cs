@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Concurrent;
 using Tencent.GDT;
 using System;
 using ToastPlugin;
@@ -17,7 +18,7 @@ public class TXAdsManager
 
     public event TXAdsEventHandler rewardedVideoEventHandler;
 
-    public static Queue<Action> admobQueue = new Queue<Action>();
+    public static ConcurrentQueue<Action> admobQueue = new ConcurrentQueue<Action>();
 
     /// <summary>
     /// Runs every queued ad event on the calling thread, so handlers fire only when the game calls
@@ -29,9 +30,8 @@ public class TXAdsManager
         {
             return;
         }
-        while (admobQueue.Count > 0)
+        while (admobQueue.TryDequeue(out Action qs))
         {
-            Action qs = admobQueue.Dequeue();
             qs();
         }
     }

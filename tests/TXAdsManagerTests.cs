@@ -77,5 +77,18 @@ public class TXAdsManagerTests
         });
         TXAdsManager.UpdateCheck();
         Assert.Equal(new[] { "first", "second" }, ran);
+
+        // The SDK calls back on its own thread while the game loop drains the queue.
+        int count = 0;
+        var sdk = new System.Threading.Thread(() =>
+        {
+            for (int i = 0; i < 200000; i++)
+                TXAdsManager.admobQueue.Enqueue(() => count++);
+        });
+        sdk.Start();
+        while (sdk.IsAlive)
+            TXAdsManager.UpdateCheck();
+        TXAdsManager.UpdateCheck();
+        Assert.Equal(200000, count);
     }
 }
