@@ -30,9 +30,9 @@ public class TXAdsManager
         {
             return;
         }
-        while (admobQueue.TryDequeue(out Action qs))
+        while (admobQueue.TryDequeue(out Action queuedEvent))
         {
-            qs();
+            queuedEvent();
         }
     }
 
@@ -55,7 +55,7 @@ public class TXAdsManager
         // fires again.
         isLoaded = false;
         rewardVideoAd = new RewardVideoAd(Constants.rewardVideoPosId);
-        rewardVideoAd.SetListener(new ExampleRewardVideoADListener());
+        rewardVideoAd.SetListener(new RewardVideoADListener());
         // Muted when volumeOn is false.
         rewardVideoAd.SetVideoMuted(!volumeOn);
         rewardVideoAd.LoadAd();
@@ -89,7 +89,7 @@ public class TXAdsManager
         rewardVideoAd.ShowAD();
     }
 
-    private class ExampleRewardVideoADListener : IRewardVideoAdListener
+    private class RewardVideoADListener : IRewardVideoAdListener
     {
         public void OnAdLoaded()
         {
