@@ -178,7 +178,6 @@ public class TXAdsManager
         /// </summary>
         public void OnError(AdError error)
         {
-            int errorCode = error.GetErrorCode();
             var msg = error.GetErrorMsg();
             var eventName = "onAdFailedToLoad";
             ToastHelper.ShowToast(msg, false);
