@@ -25,9 +25,8 @@ namespace Tencent.GDT
         void OnError(AdError error);
     }
 
-    public class AdError(int errorCode, string errorMsg)
+    public class AdError(string errorMsg)
     {
-        public int GetErrorCode() => errorCode;
         public string GetErrorMsg() => errorMsg;
     }
 
@@ -51,7 +50,7 @@ namespace Tencent.GDT
         {
             if (shown)
             {
-                listener.OnError(new AdError(1, "reward video " + posId + " was already shown"));
+                listener.OnError(new AdError("reward video " + posId + " was already shown"));
                 return;
             }
             shown = true;
